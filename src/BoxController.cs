@@ -22,7 +22,7 @@ public class BoxController : MonoBehaviour
 		startingPos = transform.localPosition;
 	}
 	
-	void Reset()
+	public void Reset()
 	{
 		myRenderer.enabled = true;
 		GetComponent<Rigidbody2D>().isKinematic = true;

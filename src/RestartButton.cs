@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RestartButton : MonoBehaviour 
+{
+	void OnTouchUp()
+	{
+		GameManager.instance.RestartGame();
+	}
+}
