@@ -83,14 +83,14 @@ public class InputController : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        // Nothing in this class sets isSwapping back to false. Once it is true, later calls here
-        // and in InvertControls do nothing unless another script clears it.
+        // isSwapping guards the swap while the sprites are being set.
         if (!isSwapping)
         {
             isSwapping = true;
             // The two sprites are always opposite, matching LeftScreen and RightScreen.
             leftButton.sprite = inverted ? dash : jump;
             rightButton.sprite = !inverted ? dash : jump;
+            isSwapping = false;
         }
     }
     

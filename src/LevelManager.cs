@@ -235,13 +235,6 @@ public class LevelManager : MonoBehaviour
             }
         }
 
-        // This second pass moves the middle layer again. Per frame it travels 0.6 × scrollSpeed ×
-        // deltaTime in total, and the wrap check above runs before this move.
-        for (int i = 0; i < scrollingMiddle.Length; i++)
-        {
-            scrollingMiddle[i].Translate(Time.deltaTime * -scrollSpeed * 0.3f, 0, 0);
-        }
-
         foreach (Transform item in scrollingBack)
         {
             // The back layer moves at 0.15 of the scroll speed, the slowest of all layers.
