@@ -64,6 +64,7 @@ namespace UnityEngine
             Time.realtimeSinceStartup = 0;
             PlayerPrefs.DeleteAll();
             SetScreen(1920, 1080);
+            SetInput(null);
             quit = false;
             Output.Clear();
         }
