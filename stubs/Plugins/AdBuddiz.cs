@@ -8,6 +8,8 @@ public static class AdBuddizBinding
 	static string publisherKey;
 	static bool ready;
 
+	static AdBuddizBinding() { Host.Resetting += () => { publisherKey = null; ready = false; }; }
+
 	public static void SetAndroidPublisherKey(string key)
 	{
 		publisherKey = key;

@@ -16,6 +16,8 @@ namespace UnityEngine
         // Every line the stand-ins print, also written to standard output.
         public static readonly List<string> Output = new List<string>();
         public static bool QuitCalled { get { return quit; } }
+        // Stand-ins of plug-ins that keep state of their own clear it here on Reset.
+        public static event Action Resetting;
 
         public static void Print(string line)
         {
@@ -67,6 +69,7 @@ namespace UnityEngine
             SetInput(null);
             quit = false;
             Output.Clear();
+            Resetting?.Invoke();
         }
     }
 }
