@@ -139,15 +139,20 @@ namespace UnityEngine
             {
                 if (body.isKinematic) continue;
                 body.velocity += new Vector2(0, gravityY * body.gravityScale * dt);
-                body.transform.position += (Vector3)(body.velocity * dt);
+                Vector3 step = body.velocity * dt;
+                body.transform.position += step;
                 foreach (Collider2D own in body.GetComponents<Collider2D>().Where(c => c.Live))
                     foreach (Collider2D other in colliders)
                     {
                         if (own.isTrigger || other.isTrigger || other.gameObject == body.gameObject) continue;
                         Bounds a = own.WorldBounds(), b = other.WorldBounds();
                         if (!Overlap(a, b, out float dx, out float dy)) continue;
+                        // Pushed back out the way it came in: sideways only when it was already
+                        // level with the collider before this step.
+                        Bounds before = new Bounds(a.center - step, a.size);
+                        bool level = before.max.y > b.min.y && before.min.y < b.max.y;
                         Vector2 v = body.velocity;
-                        if (dx < dy)
+                        if (level && dx < dy)
                         {
                             float sign = a.center.x < b.center.x ? -1 : 1;
                             body.transform.position += new Vector3(sign * dx, 0, 0);
