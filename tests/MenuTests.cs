@@ -5,17 +5,17 @@ using Xunit;
 // The menu's jobs M1–M7, tapped in the example's "Main" scene.
 public class MenuTests : GameTest
 {
-	static GameObject F(string n) { return GameObject.Find(n); }
-	static T Of<T>(string n) { return F(n).GetComponent<T>(); }
-	static string Spr(string n) { return Of<SpriteRenderer>(n).sprite.name; }
+	static GameObject Named(string n) { return GameObject.Find(n); }
+	static T Part<T>(string n) { return Named(n).GetComponent<T>(); }
+	static string SpriteName(string n) { return Part<SpriteRenderer>(n).sprite.name; }
 	static float X(GameObject g) { return g.transform.position.x; }
 	static float Edge { get { return Camera.main.ViewportToWorldPoint(new Vector3(1, 0, 10)).x; } }
 
 	// One touch phase at an object's screen position (or at p) for one frame.
 	static void At(TouchPhase ph, string n, Vector2? p = null)
 	{
-		Renderer r = F(n).GetComponent<Renderer>();
-		Vector3 s = Camera.main.WorldToScreenPoint(r != null ? r.bounds.center : F(n).transform.position);
+		Renderer r = Named(n).GetComponent<Renderer>();
+		Vector3 s = Camera.main.WorldToScreenPoint(r != null ? r.bounds.center : Named(n).transform.position);
 		Host.SetInput(new[] { new Touch { position = p ?? (Vector2)s, phase = ph } });
 		Host.Frame();
 	}
@@ -37,22 +37,22 @@ public class MenuTests : GameTest
 		Tap("Play");
 		Assert.True(ls.activeSelf && ls == null);
 		Assert.False(Object.FindObjectOfType<GameManager>().loadingScreen.activeSelf);
-		Assert.Equal("0", Of<TextMesh>("Score").text);
+		Assert.Equal("0", Part<TextMesh>("Score").text);
 	}
 
 	[Fact] // M2: Sound toggles sprite, saved choice and playback, kept by later scenes.
 	public void Sound()
 	{
 		Tap("Sound");
-		Assert.Equal("sound_off", Spr("Sound"));
+		Assert.Equal("sound_off", SpriteName("Sound"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SoundEnabled"));
 		BreakBox();
 		Assert.False(Printed("play sound: boxbreak"));
 		Host.LoadScene("Main");
 		Host.Frame();
-		Assert.Equal("sound_off", Spr("Sound"));
+		Assert.Equal("sound_off", SpriteName("Sound"));
 		Tap("Sound");
-		Assert.Equal("sound_on", Spr("Sound"));
+		Assert.Equal("sound_on", SpriteName("Sound"));
 		Assert.Equal(0, PlayerPrefs.GetInt("SoundEnabled"));
 		BreakBox();
 		Assert.True(Printed("play sound: boxbreak"));
@@ -61,7 +61,7 @@ public class MenuTests : GameTest
 	[Fact] // M3: Controls saves the swap, slides the icons in on their new sides and out; the next run uses it.
 	public void Swap()
 	{
-		GameObject j = F("JumpIcon"), d = F("DashIcon");
+		GameObject j = Named("JumpIcon"), d = Named("DashIcon");
 		Tap("Controls");
 		Assert.True(X(j) > Edge && X(d) < -Edge);
 		Tap("Controls");
@@ -74,22 +74,22 @@ public class MenuTests : GameTest
 		Run("wait 1.1");
 		Assert.True(X(j) > Edge + 0.75f && X(d) < -Edge - 0.75f);
 		Tap("Play");
-		Assert.Equal("dash", Spr("LeftControl"));
-		Assert.Equal("jump", Spr("RightControl"));
+		Assert.Equal("dash", SpriteName("LeftControl"));
+		Assert.Equal("jump", SpriteName("RightControl"));
 		Run("tap 400 300");
-		Assert.True(Of<Rigidbody2D>("Player").isKinematic);
+		Assert.True(Part<Rigidbody2D>("Player").isKinematic);
 	}
 
 	[Fact] // M4: the Rate label and link follow the store, with an analytics hit.
 	public void Rate()
 	{
-		Assert.Equal("Rate Game", Of<TextMesh>("RateLabel").text);
+		Assert.Equal("Rate Game", Part<TextMesh>("RateLabel").text);
 		Tap("Rate");
 		Assert.True(Printed("open URL: market://details?id=com.dorvotec.taptapchicken") && Printed("log: analytics screen: Clicked on Rate"));
 		Host.LoadScene("Main");
 		StoreManager.instance.instalMarket = StoreManager.market.SlideMe;
 		Host.Frame();
-		Assert.Equal("More Games", Of<TextMesh>("RateLabel").text);
+		Assert.Equal("More Games", Part<TextMesh>("RateLabel").text);
 		Tap("Rate");
 		Assert.True(Printed("open URL: http://slideme.org/user/dorvotec") && Printed("log: analytics screen: Clicked on More Games"));
 	}
@@ -101,7 +101,7 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetInt("ACH_DASH_10", 10);
 		int hid = Host.Output.Count(l => l == "log: AdMob banner hidden");
 		Tap("Achievements");
-		Assert.Null(F("MainPanel"));
+		Assert.Null(Named("MainPanel"));
 		Assert.Equal(hid + 1, Host.Output.Count(l => l == "log: AdMob banner hidden"));
 		AchievementButton[] b = Object.FindObjectsOfType<AchievementButton>();
 		Assert.Equal(new[] { -2, 0, 2, -2, 0 }, b.Select(x => Mathf.RoundToInt(X(x.gameObject))));
@@ -110,14 +110,14 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { g, g, w, g, g }, b.Select(x => x.image.color));
 		Tap(b[3].gameObject);
 		Assert.Equal(new[] { g, g, w, Color.yellow, g }, b.Select(x => x.image.color));
-		TextMesh t = Of<TextMesh>("Description");
+		TextMesh t = Part<TextMesh>("Description");
 		Assert.Equal(Localization.GetText("ACH_BOXES_50_DESC"), t.text.Replace('\n', ' '));
 		Assert.Contains("\n", t.text);
 		Vector3 z = t.GetComponent<Renderer>().bounds.size;
 		Assert.True(z.x <= 8 && z.y <= 2);
 		Tap("Back");
-		Assert.NotNull(F("MainPanel"));
-		Assert.Null(F("AchievementsPanel"));
+		Assert.NotNull(Named("MainPanel"));
+		Assert.Null(Named("AchievementsPanel"));
 	}
 
 	[Fact] // M6: the back key quits.
@@ -132,19 +132,19 @@ public class MenuTests : GameTest
 	{
 		Color p = new Color(0.7f, 0.7f, 0.7f), w = Color.white;
 		At(TouchPhase.Began, "Sound");
-		Assert.Equal(p, Of<SpriteRenderer>("Sound").color);
+		Assert.Equal(p, Part<SpriteRenderer>("Sound").color);
 		At(TouchPhase.Ended, "Sound");
-		Assert.Equal(w, Of<SpriteRenderer>("Sound").color);
-		SpriteRenderer[] s = F("Rate").GetComponentsInChildren<SpriteRenderer>();
+		Assert.Equal(w, Part<SpriteRenderer>("Sound").color);
+		SpriteRenderer[] s = Named("Rate").GetComponentsInChildren<SpriteRenderer>();
 		Assert.Equal(3, s.Length);
 		At(TouchPhase.Began, "Rate");
 		Assert.All(s, r => Assert.Equal(p, r.color));
 		At(TouchPhase.Ended, "Rate");
 		Assert.All(s, r => Assert.Equal(w, r.color));
 		At(TouchPhase.Began, "Controls");
-		Assert.Equal(p, Of<SpriteRenderer>("Controls").color);
+		Assert.Equal(p, Part<SpriteRenderer>("Controls").color);
 		At(TouchPhase.Moved, "Controls", new Vector2(100, 900));
-		Assert.Equal(w, Of<SpriteRenderer>("Controls").color);
+		Assert.Equal(w, Part<SpriteRenderer>("Controls").color);
 		At(TouchPhase.Ended, "Controls", new Vector2(100, 900));
 		Assert.Equal(0, PlayerPrefs.GetInt("InvertedControls"));
 	}
