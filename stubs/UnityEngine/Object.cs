@@ -129,7 +129,7 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
+        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
@@ -262,6 +262,13 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
 
         public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
+
+        // A local box (a sprite's, a text's, a collider's) under this world position and scale.
+        internal Bounds WorldBox(Vector3 center, Vector3 size)
+        {
+            Vector3 s = lossyScale;
+            return new Bounds(position + Vector3.Scale(s, center), new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)));
+        }
     }
 
     // The engine's bookkeeping behind the API above; the host drives it through Host.

@@ -48,11 +48,7 @@ namespace UnityEngine
             if (s != null) { size = s.bounds.size; offset = s.bounds.center; }
         }
 
-        internal override Bounds WorldBounds()
-        {
-            Vector3 s = transform.lossyScale;
-            return new Bounds(transform.position + Vector3.Scale(s, offset), new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), 0));
-        }
+        internal override Bounds WorldBounds() { return transform.WorldBox(offset, size); }
     }
 
     public class Rigidbody2D : Component
@@ -236,11 +232,10 @@ namespace UnityEngine
             foreach (BoxCollider c in Object.FindObjectsOfType<BoxCollider>())
             {
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                Vector3 s = c.transform.lossyScale, center = c.transform.position + Vector3.Scale(s, c.center);
-                Vector3 half = Vector3.Scale(s, c.size) / 2;
+                Bounds box = c.transform.WorldBox(c.center, c.size);
                 Vector3 o = ray.origin;
-                if (Math.Abs(o.x - center.x) > Math.Abs(half.x) || Math.Abs(o.y - center.y) > Math.Abs(half.y)) continue;
-                float d = center.z - Math.Abs(half.z) - o.z;
+                if (o.x < box.min.x || o.x > box.max.x || o.y < box.min.y || o.y > box.max.y) continue;
+                float d = box.min.z - o.z;
                 if (d < 0 || d > maxDistance || d >= hitInfo.distance) continue;
                 hitInfo = new RaycastHit { collider = c, distance = d };
             }

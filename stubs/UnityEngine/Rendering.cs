@@ -1,7 +1,6 @@
 // Stand-in for Unity's rendering types (UnityEngine): sizes, not pictures. Sprites, sprite and text
 // renderers keep the values set on them and measure their bounds; the camera maps screen, viewport
 // and world points. Nothing is drawn.
-using System;
 using System.Linq;
 
 namespace UnityEngine.Rendering
@@ -41,20 +40,13 @@ namespace UnityEngine
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
-        // A local box under the object's world position and scale.
-        internal Bounds World(Vector3 center, Vector3 size)
-        {
-            Vector3 s = transform.lossyScale;
-            return new Bounds(transform.position + Vector3.Scale(s, center), new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)));
-        }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public override Bounds bounds { get { return sprite == null ? base.bounds : World(sprite.bounds.center, sprite.bounds.size); } }
+        public override Bounds bounds { get { return sprite == null ? base.bounds : transform.WorldBox(sprite.bounds.center, sprite.bounds.size); } }
     }
 
     public class MeshRenderer : Renderer
@@ -64,7 +56,7 @@ namespace UnityEngine
             get
             {
                 TextMesh text = GetComponent<TextMesh>();
-                return text == null ? base.bounds : World(text.LocalCenter(), text.LocalSize());
+                return text == null ? base.bounds : transform.WorldBox(text.LocalCenter(), text.LocalSize());
             }
         }
     }
