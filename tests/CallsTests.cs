@@ -44,7 +44,7 @@ public class CallsTests : GameTest
 	public void Touches()
 	{
 		SpriteRenderer s = GameObject.Find("Sound").GetComponent<SpriteRenderer>();
-		Vector3 on = Camera.main.WorldToScreenPoint(s.transform.position), off = on + new Vector3(0, 400, 0);
+		Vector3 on = ScreenPoint(s.gameObject), off = on + new Vector3(0, 400, 0);
 		Touch T(TouchPhase p, Vector3 at, int f = 0) { return new Touch { position = at, phase = p, fingerId = f }; }
 		string Step(params Touch[] t)
 		{

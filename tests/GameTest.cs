@@ -20,11 +20,17 @@ public abstract class GameTest
 			Program.Run(command);
 	}
 
+	// Where `show` puts the object on the screen.
+	protected static Vector3 ScreenPoint(GameObject target)
+	{
+		Renderer r = target.GetComponent<Renderer>();
+		return Camera.main.WorldToScreenPoint(r != null ? r.bounds.center : target.transform.position);
+	}
+
 	// Taps where `show` puts the object.
 	protected static void Tap(GameObject target)
 	{
-		Renderer r = target.GetComponent<Renderer>();
-		Vector3 p = Camera.main.WorldToScreenPoint(r != null ? r.bounds.center : target.transform.position);
+		Vector3 p = ScreenPoint(target);
 		Run("tap " + p.x + " " + p.y);
 	}
 

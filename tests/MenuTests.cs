@@ -14,9 +14,7 @@ public class MenuTests : GameTest
 	// One touch phase at an object's screen position (or at p) for one frame.
 	static void At(TouchPhase ph, string n, Vector2? p = null)
 	{
-		Renderer r = Named(n).GetComponent<Renderer>();
-		Vector3 s = Camera.main.WorldToScreenPoint(r != null ? r.bounds.center : Named(n).transform.position);
-		Host.SetInput(new[] { new Touch { position = p ?? (Vector2)s, phase = ph } });
+		Host.SetInput(new[] { new Touch { position = p ?? (Vector2)ScreenPoint(Named(n)), phase = ph } });
 		Host.Frame();
 	}
 

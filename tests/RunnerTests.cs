@@ -39,6 +39,15 @@ public class RunnerTests : GameTest
 
 	static BoxController[] Boxes() { return Object.FindObjectsOfType<BoxController>(); }
 
+	// a run whose first building carries two boxes (seed 3)
+	static BoxController[] PlayOnTwoBoxes()
+	{
+		Random.InitState(3);
+		Tap("Play");
+		Frames();
+		return Boxes();
+	}
+
 	// has the level place its next building now; it must be one not in play
 	static Transform Next()
 	{
@@ -152,10 +161,7 @@ public class RunnerTests : GameTest
 	[Fact]
 	public void BoxHits()
 	{
-		Random.InitState(3);
-		Tap("Play");
-		Frames();
-		BoxController[] b = Boxes();
+		BoxController[] b = PlayOnTwoBoxes();
 		Hit(true, b[0]);
 		Assert.False(b[0].GetComponent<SpriteRenderer>().enabled);
 		Assert.All(b[0].explodingParts, p => Assert.True(p.transform.parent == null && p.GetComponent<Rigidbody2D>().velocity.x < 0));
@@ -203,10 +209,7 @@ public class RunnerTests : GameTest
 	[Fact]
 	public void GameOver()
 	{
-		Random.InitState(3);
-		Tap("Play");
-		Frames();
-		BoxController[] b = Boxes();
+		BoxController[] b = PlayOnTwoBoxes();
 		Hit(true, b[0]);
 		Frames(30);
 		Hit(false, b[1]);
