@@ -39,9 +39,9 @@ public class AdManager : MonoBehaviour {
 	
 	void Awake()
 	{
-		if (_instance == null)
+		if (_instance == null || _instance == this)
 		{							
-			//If I am the first instance, make me the Singleton
+			//If I am the first instance, make me the Singleton (the lazy getter may have found me already)
 			_instance = this;
 			// Kept across scene loads so ads are set up and the banner is requested only once.
 			// Later copies destroy themselves below.
@@ -250,9 +250,11 @@ public class AdManager : MonoBehaviour {
 	//Handle Google Admob Events
 	public void HandleGoogleInterstitialClosed(object sender, EventArgs args)
 	{
-        // An interstitial shows only once. The closed handler is removed, then a fresh ad is
-        // created and loaded.
+        // An interstitial shows only once. Its handlers are removed and it is destroyed, then a
+        // fresh ad is created and loaded.
         googleMobileInterstitialAd.AdClosed -= HandleGoogleInterstitialClosed;
+        googleMobileInterstitialAd.AdFailedToLoad -= HandleGoogleInterstitialFailedToLoad;
+        googleMobileInterstitialAd.Destroy();
 		InitializeGoogleAds();
 	}
 		

@@ -47,7 +47,8 @@ public class NineSlice : MonoBehaviour {
 	/// </summary>
 	void 	Start () 
 	{
-		// first we create the sprites
+		// remove the pieces a saved or copied object already holds, then create the sprites
+		CleanUp ();
 		CreateSprites ();
 		// update the size of the sprite
 		UpdateSpriteSize ();
@@ -231,10 +232,11 @@ public class NineSlice : MonoBehaviour {
 	// remove all sprite objects
 	void CleanUp()
 	{
-		// Removes only pieces named NineSlicePiece, so other children of this object survive.
+		// Removes only its own pieces named NineSlicePiece, so other children of this object and
+		// the pieces of a nested NineSlice survive.
 		Transform[] sprites = this.gameObject.GetComponentsInChildren < Transform > ();
 		foreach (Transform child in sprites) {
-			if(child != this.transform)
+			if(child.parent == this.transform)
 				if(child.gameObject.name == "NineSlicePiece")
 				DestroyImmediate(child.gameObject);
 		}

@@ -161,14 +161,14 @@ public class TextController : MonoBehaviour {
 
 			// Text is to gigantic for even the small stuff
 			// NOTICE that this will only run if it's on multiline
-			if (textMesh.GetComponent<Renderer> ().bounds.size.y > frameHeight) {
+			if (textMesh.GetComponent<Renderer> ().bounds.size.y > frameHeight && textMesh.fontSize > 1) {
 				// Shrink one size and rewrap until the wrapped block is no taller than
-				// frameHeight.
+				// frameHeight, or size 1 is reached.
 				textMesh.fontSize -= 1;
 				SetText ();
 			}
 		}
-		else if ( textMesh.GetComponent<Renderer> ().bounds.size.x > frameWidth ) {
+		else if ( textMesh.GetComponent<Renderer> ().bounds.size.x > frameWidth && textMesh.fontSize > 1 ) {
 			textMesh.fontSize -= 1;
 			SetText ();
 		}

@@ -56,7 +56,8 @@ public class ThreeSlice : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		// first we create the sprites
+		// remove the pieces a saved or copied object already holds, then create the sprites
+		CleanUp ();
 		CreateSprites ();
 
 		// update the position of the sprite
@@ -67,12 +68,12 @@ public class ThreeSlice : MonoBehaviour
     // remove all sprite objects
     void CleanUp()
     {
-        // Removes only children named slicedObject; ChangeColor picks its targets by the same
-        // name.
+        // Removes only its own children named slicedObject, not those of a nested ThreeSlice;
+        // ChangeColor picks its targets by the same name.
         Transform[] sprites = this.gameObject.GetComponentsInChildren<Transform>();
         foreach (Transform child in sprites)
         {
-            if (child != this.transform)
+            if (child.parent == this.transform)
                 if (child.gameObject.name == "slicedObject")
                     DestroyImmediate(child.gameObject);
         }

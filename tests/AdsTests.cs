@@ -19,7 +19,7 @@ public class AdsTests : GameTest
 		Tap("Menu");
 	}
 
-	[Fact(DisplayName = "A1 banner: hidden at start, one AdManager, shown with pause and game over, hidden on close, switch and menu")]
+	[Fact(DisplayName = "A1 banner: hidden at start, one AdManager, shown with pause and game over, hidden on close, switch and menu, also when called before AdManager wakes")]
 	public void Banner()
 	{
 		Assert.False(Shown());
@@ -40,6 +40,9 @@ public class AdsTests : GameTest
 		Assert.Equal("log: AdMob banner hidden", Host.Output.Take(i).Last(l => l.StartsWith("log: AdMob banner")));
 		Assert.Single(Object.FindObjectsOfType<AdManager>());
 		Assert.Equal(1, Count("log: RequestBanner"));
+		Start(a => Assert.Same(a, AdManager.instance));
+		AdManager.ShowBanner();
+		Assert.True(Shown());
 	}
 
 	// Restarts the process with the scene's AdManager edited before its Awake.

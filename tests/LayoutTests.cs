@@ -42,7 +42,7 @@ public class LayoutTests : GameTest
 		});
 	}
 
-	// L1: the background fills the camera's view; a set size is met whatever the pieces' sizes; too small a size logs.
+	// L1: the background fills the camera's view; a set size is met whatever the pieces' sizes; too small a size logs; a copy keeps nine pieces.
 	[Fact]
 	public void NineSliceFills()
 	{
@@ -50,10 +50,13 @@ public class LayoutTests : GameTest
 		Tiles(Nine(6, 4), 6, 4);
 		Nine(1, 5);
 		Nine(5, 1);
+		GameObject copy = Object.Instantiate(GameObject.Find("Background"));
+		Host.Frame();
+		Tiles(copy, 160 / 9f, 10);
 		Assert.True(Printed("error: Make the width higher!") && Printed("error: Make the height higher!"));
 	}
 
-	// L2: the strip is width long from the origin per pivot, ends at their size, the centre stretched between; too narrow logs.
+	// L2: the strip is width long from the origin per pivot, ends at their size, the centre stretched between; too narrow logs; a copy keeps three pieces.
 	[Fact]
 	public void ThreeSlicePivots()
 	{
@@ -76,9 +79,12 @@ public class LayoutTests : GameTest
 		}
 		make(0, 1);
 		Assert.True(Printed("warning: Make the width of the ThreeSlice higher! in T"));
+		ThreeSlice copy = Object.Instantiate(rate);
+		Host.Frame();
+		Assert.Equal(3, copy.GetComponentsInChildren<Transform>().Count(t => t.name == "slicedObject"));
 	}
 
-	// L3: for each alignment, text wraps at words and shrinks into its frame, one line shrinks to its width, and the anchor follows.
+	// L3: for each alignment, text wraps at words and shrinks into its frame, one line shrinks to its width, and the anchor follows; too small a frame stops at size 1.
 	[Fact]
 	public void TextFits()
 	{
@@ -102,6 +108,16 @@ public class LayoutTests : GameTest
 			Assert.Equal(s, m.text.Replace('\n', ' '));
 			Assert.Equal(R(1, 2), R(b.center.x + (a - 1) * b.size.x / 2, b.center.y + (one ? 0 : b.size.y / 2)));
 		}
+		// Too small a frame for any size stops at size 1.
+		foreach(bool one in new[] { false, true })
+			Assert.Equal(1, New(g =>
+			{
+				TextController c = g.AddComponent<TextController>();
+				c.oneLiner = one;
+				c.frameWidth = 0.5f;
+				c.frameHeight = 0.005f;
+				g.GetComponent<TextMesh>().text = s + " " + s + " " + s;
+			}).GetComponent<TextMesh>().fontSize);
 	}
 
 	// L4: the title stands at the top; each of the nine positions is the camera's anchor point at depth plus offset; no camera logs.

@@ -46,6 +46,9 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return loaded; }
 
+		// releases the ad: it is no longer loaded and raises no more events
+		public void Destroy() { loaded = false; AdClosed = null; AdFailedToLoad = null; }
+
 		// the user closes it at once
 		public void Show()
 		{
