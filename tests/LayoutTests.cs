@@ -89,19 +89,20 @@ public class LayoutTests : GameTest
 	public void TextFits()
 	{
 		string s = "Break 50 boxes by dashing through them, across as many runs as it takes";
+		TextMesh Text(bool one, int a, float w, float h, string t) => New(g =>
+		{
+			TextController c = g.AddComponent<TextController>();
+			c.oneLiner = one;
+			c.alignment = (TextAlignment)a;
+			c.frameWidth = w;
+			c.frameHeight = h;
+			g.GetComponent<TextMesh>().text = t;
+		}).GetComponent<TextMesh>();
 		for(int i = 0; i < 6; i++)
 		{
 			bool one = i > 2;
 			int a = i % 3;
-			TextMesh m = New(g =>
-			{
-				TextController c = g.AddComponent<TextController>();
-				c.oneLiner = one;
-				c.alignment = (TextAlignment)a;
-				c.frameWidth = 4;
-				c.frameHeight = 2;
-				g.GetComponent<TextMesh>().text = s;
-			}).GetComponent<TextMesh>();
+			TextMesh m = Text(one, a, 4, 2, s);
 			Bounds b = m.GetComponent<Renderer>().bounds;
 			int f = m.fontSize;
 			Assert.True(b.size.x <= 4 && (one ? b.size.x * (f + 1) / f > 4 : b.size.y <= 2 && m.text.Contains('\n')));
@@ -110,14 +111,7 @@ public class LayoutTests : GameTest
 		}
 		// Too small a frame for any size stops at size 1.
 		foreach(bool one in new[] { false, true })
-			Assert.Equal(1, New(g =>
-			{
-				TextController c = g.AddComponent<TextController>();
-				c.oneLiner = one;
-				c.frameWidth = 0.5f;
-				c.frameHeight = 0.005f;
-				g.GetComponent<TextMesh>().text = s + " " + s + " " + s;
-			}).GetComponent<TextMesh>().fontSize);
+			Assert.Equal(1, Text(one, 1, 0.5f, 0.005f, s + " " + s + " " + s).fontSize);
 	}
 
 	// L4: the title stands at the top; each of the nine positions is the camera's anchor point at depth plus offset; no camera logs.
