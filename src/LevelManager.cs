@@ -143,11 +143,11 @@ public class LevelManager : MonoBehaviour
             // position offscreen 
             for (int i = 0; i < scrollingMiddle.Length; i++)
             {
-                Vector3 pos2 = scrollingMiddle[i].position;
+                Vector3 pos = scrollingMiddle[i].position;
                 // Copies are laid side by side from the left edge. With edge -9 and step 20 they
                 // sit at -9 and 11.
-                pos2.x = screenLeftPosition + (middleScrollStep * i);
-                scrollingMiddle[i].position = pos2;
+                pos.x = screenLeftPosition + (middleScrollStep * i);
+                scrollingMiddle[i].position = pos;
             }
         }
 
@@ -159,9 +159,9 @@ public class LevelManager : MonoBehaviour
             // position offscreen 
             for (int i = 0; i < scrollingBack.Length; i++)
             {
-                Vector3 pos2 = scrollingBack[i].position;
-                pos2.x = screenLeftPosition + (backScrollStep * i);
-                scrollingBack[i].position = pos2;
+                Vector3 pos = scrollingBack[i].position;
+                pos.x = screenLeftPosition + (backScrollStep * i);
+                scrollingBack[i].position = pos;
             }
         }
     }
@@ -176,10 +176,10 @@ public class LevelManager : MonoBehaviour
         lastBuilding = startBuilding.GetComponent<Building>();
         for(int i = 0; i < buildingPrefabs.Length; i++)
         {
-            GameObject temp = Instantiate(buildingPrefabs[i]);
-            temp.name = "building_" + i;
-            allElements.Add(temp);
-            temp.SetActive(false);
+            GameObject building = Instantiate(buildingPrefabs[i]);
+            building.name = "building_" + i;
+            allElements.Add(building);
+            building.SetActive(false);
         }
     }
 
@@ -330,18 +330,16 @@ public class LevelManager : MonoBehaviour
         // then throws, so the pool must hold more buildings than can be active before x = -100
         // frees them.
         int ind = Random.Range(0, allElements.Count);
-        GameObject temp = allElements[ind];
+        GameObject building = allElements[ind];
         // Taking the building out of the pool stops it from being picked again while it is on
         // screen.
         allElements.RemoveAt(ind);
-        temp.transform.position = position;
-        activeElements.Add(temp);
-        temp.SetActive(true);
+        building.transform.position = position;
+        activeElements.Add(building);
+        building.SetActive(true);
         
-        lastBuilding = temp.GetComponent<Building>();
+        lastBuilding = building.GetComponent<Building>();
         lastBuilding.Reset();
-
-        temp = null;
     }
 
     /// <summary>
