@@ -90,13 +90,13 @@ public class NineSlice : MonoBehaviour {
 			slice[i].transform.position = transform.position;
 
 			// add a spriteRenderer and set the sprite
-			SpriteRenderer sprite = slice[i].AddComponent < SpriteRenderer >();
+			SpriteRenderer spriteRenderer = slice[i].AddComponent < SpriteRenderer >();
 			// Bounds are read right after the sprite is set, before any scaling, so sizes holds
 			// each piece's natural world size.
-			sprite.sprite = sprites[i];
+			spriteRenderer.sprite = sprites[i];
 
 			// store the size of the bounds inside the sizes array
-			sizes[i] = sprite.bounds.size;
+			sizes[i] = spriteRenderer.bounds.size;
 		}
 	}
 
@@ -234,8 +234,8 @@ public class NineSlice : MonoBehaviour {
 	{
 		// Removes only its own pieces named NineSlicePiece, so other children of this object and
 		// the pieces of a nested NineSlice survive.
-		Transform[] sprites = this.gameObject.GetComponentsInChildren < Transform > ();
-		foreach (Transform child in sprites) {
+		Transform[] children = this.gameObject.GetComponentsInChildren < Transform > ();
+		foreach (Transform child in children) {
 			if(child.parent == this.transform)
 				if(child.gameObject.name == "NineSlicePiece")
 				DestroyImmediate(child.gameObject);

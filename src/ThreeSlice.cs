@@ -70,8 +70,8 @@ public class ThreeSlice : MonoBehaviour
     {
         // Removes only its own children named slicedObject, not those of a nested ThreeSlice;
         // ChangeColor picks its targets by the same name.
-        Transform[] sprites = this.gameObject.GetComponentsInChildren<Transform>();
-        foreach (Transform child in sprites)
+        Transform[] children = this.gameObject.GetComponentsInChildren<Transform>();
+        foreach (Transform child in children)
         {
             if (child.parent == this.transform)
                 if (child.gameObject.name == "slicedObject")
