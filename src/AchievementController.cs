@@ -72,9 +72,9 @@ public class AchievementController : MonoBehaviour
 			buttons[i].controller = this;
 
 			// set the size of the button accordingly
-            float icon = buttons[i].image.bounds.size.x;
+            float iconWidth = buttons[i].image.bounds.size.x;
             // Scales uniformly by the icon's width alone, so non-square icons keep their shape.
-            float scale = iconSize / icon;
+            float scale = iconSize / iconWidth;
 			achievementObject.transform.localScale = new Vector3(scale, scale, scale);
 
 			// set the correct spacing
