@@ -34,7 +34,7 @@ public class AdManager : MonoBehaviour {
 	private InterstitialAd googleMobileInterstitialAd;
 	private BannerView bannerView;
 	private string googleMobileInterstitialID;
-	private float timeSinceLastInterstitial;
+	private float lastInterstitialTime;
 	private InterstitialNetwork prioNetwork;
 	
 	void Awake()
@@ -199,7 +199,7 @@ public class AdManager : MonoBehaviour {
 	{
 		Debug.Log("ShowInterstitial");
 		//Only show if we're ready
-		if(Time.realtimeSinceStartup > timeSinceLastInterstitial + timeBetweenAds)
+		if(Time.realtimeSinceStartup > lastInterstitialTime + timeBetweenAds)
 		{
 			Debug.Log("prioNetwork " + prioNetwork);
 			switch (prioNetwork) 
@@ -238,13 +238,13 @@ public class AdManager : MonoBehaviour {
 	{
 		googleMobileInterstitialAd.Show();
 		// Both show paths restart the gap timer.
-		timeSinceLastInterstitial = Time.realtimeSinceStartup;
+		lastInterstitialTime = Time.realtimeSinceStartup;
 	}
 		
 	private void ShowAdbuddizInterstitialAd()
 	{
 		AdBuddizBinding.ShowAd();
-		timeSinceLastInterstitial = Time.realtimeSinceStartup;
+		lastInterstitialTime = Time.realtimeSinceStartup;
 	}	
 	
 	//Handle Google Admob Events
